@@ -1,0 +1,196 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// Display-only copy of a finished customer: built from an encoded outfit, waits, fades and
+/// destroys itself.
+/// </summary>
+[Serializable]
+public class HumanDoneControl : MonoBehaviour
+{
+	public int frameNumber;
+	public float animTime;
+	private float animTimePerFrame;
+	public float sheetTotalRow;
+	public float sheetTotalHigh;
+	private Vector2 sheetCount;
+	private Vector2 sheetOffset;
+	public bool sex;
+	public GameObject body;
+	public GameObject hair;
+	public GameObject hand;
+	public GameObject pants;
+	public GameObject face_patience;
+	public GameObject face_Motion;
+	public Texture[] manTexture;
+	public Texture[] faceTexture;
+	public Material[] faceMaterials;
+	public HumanDoneControl()
+	{
+		this.animTimePerFrame = 0.1f;
+		this.sheetTotalRow = (float)4;
+		this.sheetTotalHigh = (float)2;
+	}
+
+	public virtual void Start()
+	{
+		this.FadeOut();
+	}
+
+	/// <summary>
+	/// posIndex 0..3 places at -110, -55, 0, 55; any other value uses 110.
+	/// </summary>
+	public virtual void Init(int setIndex, int posIndex)
+	{
+		if (posIndex == 0)
+		{
+			int num = -110;
+			Vector3 localPosition = this.transform.localPosition;
+			localPosition.x = num;
+			this.transform.localPosition = localPosition;
+		}
+		else
+		{
+			if (posIndex == 1)
+			{
+				int num2 = -55;
+				Vector3 localPosition2 = this.transform.localPosition;
+				localPosition2.x = num2;
+				this.transform.localPosition = localPosition2;
+			}
+			else
+			{
+				if (posIndex == 2)
+				{
+					int num3 = 0;
+					Vector3 localPosition3 = this.transform.localPosition;
+					localPosition3.x = num3;
+					this.transform.localPosition = localPosition3;
+				}
+				else
+				{
+					if (posIndex == 3)
+					{
+						int num4 = 55;
+						Vector3 localPosition4 = this.transform.localPosition;
+						localPosition4.x = num4;
+						this.transform.localPosition = localPosition4;
+					}
+					else
+					{
+						int num5 = 110;
+						Vector3 localPosition5 = this.transform.localPosition;
+						localPosition5.x = num5;
+						this.transform.localPosition = localPosition5;
+					}
+				}
+			}
+		}
+		// Decodes hair*100 + hand*10 + pants, e.g. 537 gives hair 5, hand 3, pants 7.
+		int num6 = setIndex / 100;
+		int num7 = setIndex - num6 * 100;
+		int num8 = num7 / 10;
+		int num9 = setIndex - num6 * 100 - num8 * 10;
+		Vector3 localPosition6 = this.hand.transform.localPosition;
+		localPosition6.x = 0.36f;
+		this.hand.transform.localPosition = localPosition6;
+		// Sex is inferred from the hair set: below 5 is male, 5 and up female.
+		if (num6 < 5)
+		{
+			this.sex = false;
+			this.body.renderer.material.mainTexture = this.manTexture[0];
+			this.face_Motion.renderer.material.mainTexture = this.faceTexture[0];
+		}
+		else
+		{
+			this.sex = true;
+			this.body.renderer.material.mainTexture = this.manTexture[1];
+			this.face_Motion.renderer.material.mainTexture = this.faceTexture[1];
+			if (num8 == 9)
+			{
+				Vector3 localPosition7 = this.hand.transform.localPosition;
+				localPosition7.x = (float)0;
+				this.hand.transform.localPosition = localPosition7;
+			}
+		}
+		this.hair.renderer.material.mainTexture = this.manTexture[num6 * 3 + 2];
+		this.hand.renderer.material.mainTexture = this.manTexture[num8 * 3 + 3];
+		this.pants.renderer.material.mainTexture = this.manTexture[num9 * 3 + 4];
+		this.face_Motion.renderer.enabled = false;
+	}
+
+	public virtual void ProcessAnimation()
+	{
+		this.animTime += Time.deltaTime;
+		if (this.animTime > this.animTimePerFrame)
+		{
+			this.animTime -= this.animTimePerFrame;
+			this.frameNumber++;
+			MonoBehaviour.print("frameNumber:" + this.frameNumber);
+			if (this.frameNumber >= 8)
+			{
+				this.frameNumber = 0;
+				this.face_patience.renderer.enabled = true;
+				this.face_Motion.renderer.enabled = false;
+				this.FadeOut();
+			}
+		}
+		this.sheetCount.y = 0;
+		int num = this.frameNumber;
+		for (; num > this.sheetTotalRow; num = (int)(num - this.sheetTotalRow))
+		{
+			this.sheetCount.y = this.sheetCount.y + 1;
+		}
+		this.sheetCount.x = num;
+		this.sheetOffset = new Vector2(this.sheetCount.x / this.sheetTotalRow, (float)0.5 + this.sheetCount.y / this.sheetTotalHigh);
+		this.body.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);
+		this.hair.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);
+		this.hand.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);
+		this.pants.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);
+		this.face_Motion.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);
+	}
+
+	/// <summary>
+	/// Waits 2 s, fades over 1 s, then destroys the object; Start calls this so every copy removes
+	/// itself.
+	/// </summary>
+	public virtual void FadeOut()
+	{
+		iTween.ValueTo(this.gameObject, iTween.Hash(new object[]
+		{
+			"time",
+			1,
+			"from",
+			(float)1,
+			"to",
+			(float)0,
+			"easetype",
+			"easeincubic",
+			"onupdate",
+			"SetFadeInAndOut",
+			"delay",
+			2,
+			"oncomplete",
+			"DestroyHuman"
+		}));
+	}
+
+	public virtual void SetFadeInAndOut(float val)
+	{
+		this.body.renderer.material.color = new Color(1, 1, 1, val);
+		this.hair.renderer.material.color = new Color(1, 1, 1, val);
+		this.hand.renderer.material.color = new Color(1, 1, 1, val);
+		this.pants.renderer.material.color = new Color(1, 1, 1, val);
+		this.face_patience.renderer.material.color = new Color(1, 1, 1, val);
+	}
+
+	public virtual void DestroyHuman()
+	{
+		UnityEngine.Object.Destroy(this.gameObject);
+	}
+
+	public virtual void Main()
+	{
+	}
+}

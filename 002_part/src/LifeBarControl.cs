@@ -1,0 +1,44 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// Scales a bar vertically to a 0..1 fill, keeping its bottom edge fixed.
+/// </summary>
+[Serializable]
+public class LifeBarControl : MonoBehaviour
+{
+	public float factor;
+	public LifeBarControl()
+	{
+	}
+
+	public virtual void ChangeValue(float value)
+	{
+		if (value < 0)
+		{
+			value = 0;
+		}
+		if (value > 1)
+		{
+			value = 1;
+		}
+		// Moving down by half the lost height keeps the bottom anchored, e.g. value 0.5 with
+		// factor 2 gives y -0.5 and scale 1.
+		float num = (value - 1) * (float)0.5 * this.factor;
+		Vector3 localPosition = this.transform.localPosition;
+		localPosition.y = num;
+		this.transform.localPosition = localPosition;
+		float num2 = value * this.factor;
+		Vector3 localScale = this.transform.localScale;
+		localScale.y = num2;
+		this.transform.localScale = localScale;
+		Vector2 mainTextureScale = this.renderer.material.mainTextureScale;
+		mainTextureScale.y = value;
+		this.renderer.material.mainTextureScale = mainTextureScale;
+	}
+
+	public virtual void Main()
+	{
+	}
+}
