@@ -1,0 +1,84 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in's state is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Plays the example's scenes through its commands, as a player does.</summary>
+static class Play
+{
+	/// <summary>A fresh run on the menu: nothing saved, the full version unpaid, a fixed random seed.</summary>
+	public static void Menu(int seed = 1)
+	{
+		PlayerPrefs.DeleteAll();
+		UnityEngine.Random.seed = seed;
+		Input.mouseHeld = false;
+		wigame_test_set_purchased(0);
+		Program.Start();
+		ServiceCalls();
+		Do("wait 0.1");
+	}
+
+	/// <summary>Scene 1 on the level, as a level button starts it, with the furthest level reached.</summary>
+	public static GameManager Level(int level, int maxLevel = 19, int seed = 1)
+	{
+		Menu(seed);
+		PlayerPrefs.SetInt("MC level", level);
+		PlayerPrefs.SetInt("MC Max level", maxLevel);
+		Load(1);
+		return Get<GameManager>("GameManager");
+	}
+
+	/// <summary>Loads the scene anew, as a button that loads it does.</summary>
+	public static void Load(int scene)
+	{
+		Application.LoadLevel(scene);
+		Do("wait 0.1");
+	}
+
+	public static void Do(params string[] commands)
+	{
+		foreach (string command in commands) Program.Command(command);
+	}
+
+	public static T Get<T>(string name) where T : Component => GameObject.Find(name)?.GetComponent<T>();
+
+	public static bool Shown(string name) => GameObject.Find(name) != null;
+
+	public static string Texture(string name) => GameObject.Find(name).renderer.sharedMaterial.mainTexture.name;
+
+	/// <summary>The pieces on the conveyor, the newest first.</summary>
+	public static ClothControl[] Pieces => Engine.objects.Select(g => g.GetComponent<ClothControl>())
+		.Where(c => c != null).OrderBy(c => c.percentage).ToArray();
+
+	/// <summary>Presses on the piece, drags it to the point and lets go.</summary>
+	public static void Drag(ClothControl piece, float x, float y)
+	{
+		Vector3 p = piece.transform.position;
+		Do(FormattableString.Invariant($"down {p.x} {p.y}"), FormattableString.Invariant($"move {x} {y}"), "up");
+	}
+
+	public static string Look()
+	{
+		TextWriter console = Console.Out;
+		var seen = new StringWriter();
+		Console.SetOut(seen);
+		try { Program.Look(); }
+		finally { Console.SetOut(console); }
+		return seen.ToString();
+	}
+
+	/// <summary>The lines that the social and store stand-in printed since the last look.</summary>
+	public static string ServiceCalls() => Marshal.PtrToStringUTF8(wigame_test_calls());
+
+	[DllImport("libwigame.so")]
+	static extern IntPtr wigame_test_calls();
+
+	[DllImport("libwigame.so")]
+	public static extern void wigame_test_set_purchased(int bought);
+}
