@@ -249,9 +249,9 @@ public class HumanControl : MonoBehaviour
 		}
 		this.sheetCount.y = 0;
 		int num = this.frameNumber;
-		// Splits the frame into column and row of a four-wide sheet; with the strict comparison,
-		// frame 4 stays in column 4 and frame 5 becomes column 1 of row 1.
-		for (; num > this.sheetTotalRow; num = (int)(num - this.sheetTotalRow))
+		// Splits the frame into column and row of a four-wide sheet: frames 0 to 3 are row 0 and
+		// frames 4 to 7 row 1.
+		for (; num >= this.sheetTotalRow; num = (int)(num - this.sheetTotalRow))
 		{
 			this.sheetCount.y = this.sheetCount.y + 1;
 		}

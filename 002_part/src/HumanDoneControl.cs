@@ -138,7 +138,7 @@ public class HumanDoneControl : MonoBehaviour
 		}
 		this.sheetCount.y = 0;
 		int num = this.frameNumber;
-		for (; num > this.sheetTotalRow; num = (int)(num - this.sheetTotalRow))
+		for (; num >= this.sheetTotalRow; num = (int)(num - this.sheetTotalRow))
 		{
 			this.sheetCount.y = this.sheetCount.y + 1;
 		}

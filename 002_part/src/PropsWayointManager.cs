@@ -34,17 +34,16 @@ public class PropsWayointManager : MonoBehaviour {
     }
     
     public virtual int GetPropsType ( int range ) {
-        // propsPercent is treated as ascending cumulative thresholds against a roll of 0..99. The
-        // first band gives FAST, not SLOW, and any roll past propsPercent[7] returns -1, so no
-        // prop spawns.
-        if( range < propsPercent[0] ) return PROPS_FAST;
-        else if( range < propsPercent[1] ) return PROPS_SLOW;
-        else if( range < propsPercent[2] ) return PROPS_STOP;
-        else if( range < propsPercent[3] ) return PROPS_PATIENCE;
-        else if( range < propsPercent[4] ) return PROPS_IMPATIENCE;
-        else if( range < propsPercent[5] ) return PROPS_BOOM;
-        else if( range < propsPercent[6] ) return PROPS_SLUMP;
-        else if( range < propsPercent[7] ) return PROPS_RECYCLE;
+        // propsPercent is treated as ascending cumulative thresholds against a roll of 0..99. Band
+        // i gives kind i, and any roll past propsPercent[7] returns -1, so no prop spawns.
+        if( range < propsPercent[0] ) return PROPS_SLOW;
+        else if( range < propsPercent[1] ) return PROPS_STOP;
+        else if( range < propsPercent[2] ) return PROPS_PATIENCE;
+        else if( range < propsPercent[3] ) return PROPS_IMPATIENCE;
+        else if( range < propsPercent[4] ) return PROPS_BOOM;
+        else if( range < propsPercent[5] ) return PROPS_SLUMP;
+        else if( range < propsPercent[6] ) return PROPS_RECYCLE;
+        else if( range < propsPercent[7] ) return PROPS_FAST;
         else return -1;
     }
     
