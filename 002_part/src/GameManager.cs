@@ -333,6 +333,7 @@ public class GameManager : MonoBehaviour {
 		pause = true;
 		
 		iTween.CameraFadeTo(0.3f, 1);
+		CameraBlur(true);
 		panelAnimBegin.Start();
 		pauseButton.SetActiveRecursively(false);
 		lifeBar.SetActiveRecursively(false);
@@ -342,6 +343,7 @@ public class GameManager : MonoBehaviour {
 		pause = false;
 		
 		iTween.CameraFadeTo(0, 1);
+		CameraBlur(false);
 		panelAnimEnd.Start();
 		pauseButton.SetActiveRecursively(true);
 		lifeBar.SetActiveRecursively(true);
