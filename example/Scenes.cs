@@ -276,7 +276,7 @@ public static class Scenes
 		gm.lifeBarControl = fill;
 		gm.pauseButton = Button("Pause", -14.5f, 9, null, gm, "SetPause").gameObject;
 
-		gm.pausePanel = Obj("Pause panel", 0, 200, -2);
+		gm.pausePanel = Obj("Pause panel", 0, 200);
 		Shown(gm.pausePanel, "pause panel");
 		Button("Resume", 0, 3, gm.pausePanel, gm, "SetResume");
 		gm.musicBtn = Button<UIStateToggleBtn>("Music", -4, 0, gm.pausePanel, gm, "MusicStateChange");
