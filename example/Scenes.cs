@@ -253,7 +253,9 @@ public static class Scenes
 			gm.human[k] = human;
 			gm.humanControlArray[k] = h;
 		}
-		clothes.humanControls = gm.humanControlArray;
+		// In the order the customers join (1, 2, 3, 0): the power-ups' patience changes reach those
+		// on stage first. HumanControl finds the GameManager in Start, so one still to come throws.
+		clothes.humanControls = new[] { 1, 2, 3, 0 }.Select(k => gm.humanControlArray[k]).ToArray();
 
 		var touch = Obj("HighlightTouchCloth").AddComponent<HighlightTouchCloth>();
 		touch.layerCloth = 1 << ClothLayer;
