@@ -15,19 +15,6 @@ public class LevelTests
 		return pieces;
 	}
 
-	/// <summary>Dresses customer 1 with the hair, hand and pants of the level's pieces.</summary>
-	static void Dress(int clothSet)
-	{
-		foreach (int type in new[] { ClothesManager.CLOTHES_TYPE_HAIR, ClothesManager.CLOTHES_TYPE_HAND, ClothesManager.CLOTHES_TYPE_PANTS })
-		{
-			while (Play.Pieces.Length < 2) Play.Do("wait 0.5");
-			ClothControl piece = Play.Pieces[1];
-			piece.clothType = type;
-			piece.clothSetIndex = clothSet;
-			Play.Drag(piece, -3.5f, 5);
-		}
-	}
-
 	[Fact]
 	public void L1_the_saved_level_sets_up_clothes_odds_season_items_customers_target_and_life()
 	{
@@ -108,7 +95,7 @@ public class LevelTests
 	{
 		GameManager gm = Play.Level(0);
 		Play.Do("wait 5");
-		Dress(7);
+		Play.Dress(7, 7, 7);
 		Assert.Equal(60, gm.score);
 		Assert.Equal("+60", Play.Get<SpriteText>("Score(Clone)").Text);
 		Assert.Equal(2, Customer(1).faceType);
@@ -177,7 +164,7 @@ public class LevelTests
 		GameManager gm = Play.Level(0, maxLevel: 0);
 		Play.Do("click 9 -7", "click 9 -7", "wait 5");
 		gm.score = 490;
-		Dress(7);
+		Play.Dress(7, 7, 7);
 		Assert.True(GameManager.levelComplete);
 		Assert.True(Play.Shown("Success panel") && !Play.Shown("Failed panel"));
 		Assert.Equal("550", Play.Get<SpriteText>("Result score").Text);

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using UnityEngine;
@@ -63,14 +62,24 @@ static class Play
 		Do(FormattableString.Invariant($"down {p.x} {p.y}"), FormattableString.Invariant($"move {x} {y}"), "up");
 	}
 
-	public static string Look()
+	/// <summary>Puts a piece of that kind and set on customer 1, from the line behind the newest.</summary>
+	public static ClothControl PutOn(int type, int clothSet)
 	{
-		TextWriter console = Console.Out;
-		var seen = new StringWriter();
-		Console.SetOut(seen);
-		try { Program.Look(); }
-		finally { Console.SetOut(console); }
-		return seen.ToString();
+		while (Pieces.Length < 2) Do("wait 0.5");
+		ClothControl piece = Pieces[1];
+		piece.clothType = type;
+		piece.clothSetIndex = clothSet;
+		piece.SetClothSex(clothSet >= 5);
+		Drag(piece, -3.5f, 5);
+		return piece;
+	}
+
+	/// <summary>Dresses customer 1 with hair, hand and pants of these sets.</summary>
+	public static void Dress(int hair, int hand, int pants)
+	{
+		PutOn(ClothesManager.CLOTHES_TYPE_HAIR, hair);
+		PutOn(ClothesManager.CLOTHES_TYPE_HAND, hand);
+		PutOn(ClothesManager.CLOTHES_TYPE_PANTS, pants);
 	}
 
 	/// <summary>The lines that the social and store stand-in printed since the last look.</summary>
