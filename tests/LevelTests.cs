@@ -197,7 +197,7 @@ public class LevelTests
 		Assert.False(GameManager.pause);
 		Assert.Equal(new Vector3(0, 200, 0), gm.pausePanel.transform.position);
 		Assert.Equal(0f, Play.Get<Renderer>("iTween Camera Fade").sharedMaterial.color.a);
-		Assert.False(gm.PauseEffectCameras.Any(c => c.GetComponent<BlurEffect>().enabled));
+		Assert.DoesNotContain(gm.PauseEffectCameras, c => c.GetComponent<BlurEffect>().enabled);
 	}
 
 	[Fact]
