@@ -146,7 +146,7 @@ public static class Scenes
 	// ---- scene 1: the level saved under "MC level" ----
 
 	/// <summary>The conveyor's shape: along the top, round the right end, back along the bottom.</summary>
-	public static readonly Vector3[] conveyor =
+	static readonly Vector3[] conveyor =
 	{
 		new Vector3(-15, 0), new Vector3(0, 0), new Vector3(13, 0), new Vector3(15, -2.5f),
 		new Vector3(13, -5), new Vector3(0, -5), new Vector3(-15, -5)
