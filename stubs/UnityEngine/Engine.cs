@@ -118,7 +118,7 @@ namespace UnityEngine
 
 		/// <summary>Calls a script message, public or private, by name; an exception is printed and
 		/// the frame goes on, as in Unity.</summary>
-		public static void Send(Component target, string method, params object[] args)
+		internal static void Send(Component target, string method, params object[] args)
 		{
 			MethodInfo m = Find(target.GetType(), method, args.Length) ?? Find(target.GetType(), method, 0);
 			if (m == null) return;
