@@ -61,11 +61,14 @@ public static class Scenes
 	static UIButton Button(string name, float x, float y, GameObject parent, MonoBehaviour script, string method) =>
 		Button<UIButton>(name, x, y, parent, script, method);
 
-	static SpriteText Text(string name, float x, float y, GameObject parent = null, string text = "")
+	static SpriteText Text(string name, float x, float y, GameObject parent = null) => Obj(name, x, y, -1, parent).AddComponent<SpriteText>();
+
+	/// <summary>A shown part of a customer, named after it.</summary>
+	static GameObject Part(GameObject owner, string part, float x = 0, float y = 0)
 	{
-		var t = Obj(name, x, y, -1, parent).AddComponent<SpriteText>();
-		t.Text = text;
-		return t;
+		GameObject go = Obj(owner.name + " " + part, x, y, -0.1f, owner);
+		Shown(go, part);
+		return go;
 	}
 
 	static AudioSource Sound(string name, GameObject parent = null) => Obj(name, 0, 0, 0, parent).AddComponent<AudioSource>();
@@ -227,16 +230,15 @@ public static class Scenes
 		{
 			GameObject human = Solid(Obj("Customer " + k, -10.5f + 7 * k, 5), 4, 6);
 			var h = human.AddComponent<HumanControl>();
-			GameObject Part(string part, float x, float y) { GameObject go = Obj("Customer " + k + " " + part, x, y, -0.1f, human); Shown(go, part); return go; }
 			h.humanIndex = k;
-			h.body = Part("body", 0, 0);
-			h.hair = Part("hair", 0, 1.5f);
-			h.hand = Part("hand", 0.36f, 0);
-			h.pants = Part("pants", 0, -1.5f);
-			h.patience = Part("patience", 0, 3.5f);
-			h.face_patience = Part("face", 0, 2);
-			h.face_puton = Part("put-on face", 0, 2);
-			h.face_Motion = Part("glad face", 0, 2);
+			h.body = Part(human, "body");
+			h.hair = Part(human, "hair", 0, 1.5f);
+			h.hand = Part(human, "hand", 0.36f);
+			h.pants = Part(human, "pants", 0, -1.5f);
+			h.patience = Part(human, "patience", 0, 3.5f);
+			h.face_patience = Part(human, "face", 0, 2);
+			h.face_puton = Part(human, "put-on face", 0, 2);
+			h.face_Motion = Part(human, "glad face", 0, 2);
 			h.manTexture = man;
 			h.faceTexture = faces;
 			h.emptyTexture = Tex("nothing worn");
@@ -327,13 +329,12 @@ public static class Scenes
 
 		GameObject done = Obj("Dressed customer", 0, 0);
 		var d = done.AddComponent<HumanDoneControl>();
-		GameObject Part(string part) { GameObject go = Obj("Dressed customer " + part, 0, 0, -0.1f, done); Shown(go, part); return go; }
-		d.body = Part("body");
-		d.hair = Part("hair");
-		d.hand = Part("hand");
-		d.pants = Part("pants");
-		d.face_patience = Part("face");
-		d.face_Motion = Part("glad face");
+		d.body = Part(done, "body");
+		d.hair = Part(done, "hair");
+		d.hand = Part(done, "hand");
+		d.pants = Part(done, "pants");
+		d.face_patience = Part(done, "face");
+		d.face_Motion = Part(done, "glad face");
 		d.manTexture = man;
 		d.faceTexture = faces;
 		d.faceMaterials = faceMaterials;
