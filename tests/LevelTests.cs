@@ -80,8 +80,7 @@ public class LevelTests
 		Play.Do("wait 5");
 		ClothControl piece = Play.Pieces[1];
 		int type = piece.clothType;
-		Vector3 at = piece.transform.position;
-		Play.Do(System.FormattableString.Invariant($"down {at.x} {at.y}"), "move -8 3");
+		Play.Do(Play.At("down", piece), "move -8 3");
 		Assert.Equal(new Vector3(-8, 3, 4.5f), Play.Get<SpecialClothControl>("Dragged cloth").transform.position);
 		Play.Do("move -3.5 5", "up");
 		Assert.Equal(type, Customer(1).putOnClothes);
@@ -113,8 +112,7 @@ public class LevelTests
 		Play.Level(0);
 		Play.Do("wait 5");
 		ClothControl piece = Play.Pieces[1];
-		Vector3 at = piece.transform.position;
-		Play.Do(System.FormattableString.Invariant($"move {at.x} {at.y}"));
+		Play.Do(Play.At("move", piece));
 		Assert.Equal(Color.green, piece.plane.renderer.sharedMaterial.color);
 		Assert.Equal(Color.white, Play.Pieces[0].plane.renderer.sharedMaterial.color);
 		Play.Do("move 0 -8", "wait 0.3");
@@ -132,8 +130,7 @@ public class LevelTests
 			powerUp = GameObject.Find("Power-up(Clone)");
 		}
 		Assert.Equal("slow power-up", powerUp.GetComponent<PropsControl>().plane.renderer.sharedMaterial.name);
-		Vector3 at = powerUp.transform.position;
-		Play.Do(System.FormattableString.Invariant($"click {at.x} {at.y}"), "wait 1.1");
+		Play.Do(Play.At("click", powerUp.transform), "wait 1.1");
 		Assert.Equal(0.333f, gm.clothesManager.GetAdjustSpeed());
 		Assert.True(gm.clothesManager.speedProps.renderer.enabled);
 		Assert.Equal("slow power-up on", gm.clothesManager.speedProps.renderer.sharedMaterial.name);

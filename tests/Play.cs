@@ -55,12 +55,13 @@ static class Play
 	public static ClothControl[] Pieces => Engine.objects.Select(g => g.GetComponent<ClothControl>())
 		.Where(c => c != null).OrderBy(c => c.percentage).ToArray();
 
+	/// <summary>The pointer command at that point, as the example reads it.</summary>
+	public static string At(string command, float x, float y) => FormattableString.Invariant($"{command} {x} {y}");
+
+	public static string At(string command, Component thing) => At(command, thing.transform.position.x, thing.transform.position.y);
+
 	/// <summary>Presses on the piece, drags it to the point and lets go.</summary>
-	public static void Drag(ClothControl piece, float x, float y)
-	{
-		Vector3 p = piece.transform.position;
-		Do(FormattableString.Invariant($"down {p.x} {p.y}"), FormattableString.Invariant($"move {x} {y}"), "up");
-	}
+	public static void Drag(ClothControl piece, float x, float y) => Do(At("down", piece), At("move", x, y), "up");
 
 	/// <summary>Puts a piece of that kind and set on customer 1, from the line behind the newest.</summary>
 	public static ClothControl PutOn(int type, int clothSet)

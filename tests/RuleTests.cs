@@ -190,7 +190,7 @@ public class RuleTests
 		Assert.True(clothes.GetRecycleCooldown());
 		ClothControl piece = Play.Pieces[1];
 		Vector3 at = piece.transform.position;
-		Play.Do(System.FormattableString.Invariant($"down {at.x} {at.y}"), System.FormattableString.Invariant($"move {at.x} {at.y + 0.8f}"), "wait 0.1", "up");
+		Play.Do(Play.At("down", piece), Play.At("move", at.x, at.y + 0.8f), "wait 0.1", "up");
 		Assert.False(piece);
 	}
 
