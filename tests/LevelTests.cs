@@ -63,6 +63,7 @@ public class LevelTests
 		Assert.True(pieces[0]);
 		SpriteText popup = Play.Get<SpriteText>("Score(Clone)");
 		Assert.Equal("+15", popup.Text);
+		Assert.Equal(15, gm.score);
 		float y = popup.transform.position.y;
 		Play.Do("wait 0.3");
 		Assert.True(popup.transform.position.y > y);

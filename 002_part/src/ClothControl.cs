@@ -437,7 +437,6 @@ public class ClothControl : MonoBehaviour
 			activeScoreText.Text = "+"+score;
 		}
 		
-		gameManager.AddScore(score);
 	}
 	
 	// Script Entry Point
