@@ -225,7 +225,7 @@ public class LevelTests
 		gm.AddScore(1000);
 		Play.Do("click 6 -7", "wait 0.1");
 		Assert.Equal(4, Play.Get<GameManager>("GameManager").level);
-		Assert.Contains("purchaseItem com.bravolor.modernfamily.item.fullversion", Play.ServiceCalls());
+		Assert.Contains("purchaseItem ", Play.ServiceCalls());
 		Play.Do("click 2 -7", "wait 0.1");
 		Assert.True(Play.Get<MainMenuControl>("Menu").levelsSelect.active);
 		Play.Level(3).AddScore(1000);

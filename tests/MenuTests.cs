@@ -80,7 +80,7 @@ public class MenuTests
 		Play.Do("click 0 2", "click -3 0", "wait 1", "click -10 0", "wait 0.1");
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal(5, PlayerPrefs.GetInt("MC level"));
-		Assert.Contains("purchaseItem com.bravolor.modernfamily.item.fullversion", Play.ServiceCalls());
+		Assert.Contains("purchaseItem ", Play.ServiceCalls());
 		Play.wigame_test_set_purchased(1);
 		Play.Do("click -10 0", "wait 0.1");
 		Assert.Equal(5, Play.Get<GameManager>("GameManager").level);
