@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
 public class RuleTests
 {
-	const int Hair = 1, Hand = 2, Pants = 4;
+	static readonly int Hair = ClothesManager.CLOTHES_TYPE_HAIR, Hand = ClothesManager.CLOTHES_TYPE_HAND;
 	static HumanControl Customer(int k) => Play.Get<HumanControl>("Customer " + k);
 
 	[Fact]
