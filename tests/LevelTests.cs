@@ -75,6 +75,20 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void L3_a_group_ahead_of_a_second_gap_rolls_back_until_it_meets_the_line()
+	{
+		Play.Level(2);
+		Play.Do("wait 18");
+		int[] kinds = { ClothesManager.CLOTHES_TYPE_HAIR, ClothesManager.CLOTHES_TYPE_HAND, ClothesManager.CLOTHES_TYPE_PANTS };
+		ClothControl[] pieces = Kinds(Enumerable.Range(0, 12).Select(i => kinds[i % 3]).ToArray());
+		foreach (ClothControl piece in pieces) piece.SetClothSex(Customer(1).sex);
+		Play.Drag(pieces[3], -3.5f, 5);
+		Play.Drag(pieces[7], -3.5f, 5);
+		Play.Do("wait 1.5");
+		Assert.InRange(pieces[8].moveDistance - pieces[6].moveDistance, 2f, 3f);
+	}
+
+	[Fact]
 	public void L4_a_pressed_piece_follows_the_pointer_and_is_put_on_the_customer()
 	{
 		Play.Level(0);

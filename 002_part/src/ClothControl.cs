@@ -231,7 +231,7 @@ public class ClothControl : MonoBehaviour
 		{
 			// Unlinks this piece by joining its two neighbours before it is destroyed.
 			nextClothControl.SetPreviousCloth(previousCloth);
-			jointWithPrevious = false;
+			nextClothControl.jointWithPrevious = false;
 		}
 		
 		if (previousClothControl != null)
