@@ -186,7 +186,7 @@ public class LevelTests
 		Assert.Equal(1, PlayerPrefs.GetInt("MC Max level"));
 		Assert.Equal(3, PlayerPrefs.GetInt("MC Star Point 0"));
 		string calls = Play.ServiceCalls();
-		Assert.Contains("submitScore YOUR_LEADERBOARD_ID 550 (null) 0", calls);
+		Assert.Contains("submitScore YOUR_LEADERBOARD_ID 550  0", calls);
 		Assert.Contains("checkPoint 1 550 5 ", calls);
 		Assert.Contains("unlockAchievement ACHIEVEMENT_ID_1", calls);
 		Play.Do("wait 0.5");

@@ -110,7 +110,7 @@ public class RuleTests
 		PlayerPrefs.SetInt("MC HighSocre 1", 300);
 		PlayerPrefs.SetInt("MC HighSocre 0", 500);
 		gm.scoreManager.CheckStarPoint(3, 0);
-		Assert.Equal("submitScore YOUR_LEADERBOARD_ID 800 (null) 0\nunlockAchievement YOUR_ACHIEVEMENT_ID_5_STARS\n", Play.ServiceCalls());
+		Assert.Equal("submitScore YOUR_LEADERBOARD_ID 800  0\nunlockAchievement YOUR_ACHIEVEMENT_ID_5_STARS\n", Play.ServiceCalls());
 		PlayerPrefs.SetInt("MC Star Point 2", 9);
 		gm.scoreManager.CheckStarPoint(3, 3);
 		Assert.DoesNotContain("unlockAchievement", Play.ServiceCalls());

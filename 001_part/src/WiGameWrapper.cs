@@ -101,7 +101,7 @@ public class WiGameWrapper
 		if (Application.platform == RuntimePlatform.OSXEditor)
 			return;
 		
-		submitScore(leaderboardId, score, null, 0);
+		submitScore(leaderboardId, score, blob, blobLength);
 	}
 	
 	public static void onCheckPoint(int level, int score, int honor, int time, int count)
