@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The editor tools and helpers: E1 and E2.</summary>
+/// <summary>The editor tools and helpers.</summary>
 public class EditorTests
 {
 	[Fact]
-	public void E1_the_context_menu_lays_out_and_clears_the_waypoints_and_the_gizmos_draw_them()
+	public void The_context_menu_lays_out_and_clears_the_waypoints_and_the_gizmos_draw_them()
 	{
 		Play.Level(2);
 		var path = Play.Get<MovePathManager>("MovePath");
@@ -29,7 +29,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void E2_a_particle_removes_its_object_one_second_after_it_starts()
+	public void A_particle_removes_its_object_one_second_after_it_starts()
 	{
 		Play.Level(2);
 		var burst = new GameObject("Burst");

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Scene 1, the level: one test for each job, L1 to L12.</summary>
+/// <summary>Scene 1, the level: one test for each thing it offers the player.</summary>
 public class LevelTests
 {
 	static HumanControl Customer(int k) => Play.Get<HumanControl>("Customer " + k);
@@ -16,7 +16,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L1_the_saved_level_sets_up_clothes_odds_season_items_customers_target_and_life()
+	public void The_saved_level_sets_up_clothes_odds_season_items_customers_target_and_life()
 	{
 		GameManager gm = Play.Level(7);
 		Assert.Equal(new[] { 4, 6 }, gm.clothesManager.canUseClothSet);
@@ -35,7 +35,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L2_pieces_spawn_one_gap_apart_ride_the_path_and_one_reaching_the_end_costs_a_life()
+	public void Pieces_spawn_one_gap_apart_ride_the_path_and_one_reaching_the_end_costs_a_life()
 	{
 		GameManager gm = Play.Level(2);
 		Play.Do("wait 6");
@@ -51,7 +51,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L3_a_gap_rolls_the_line_back_and_a_run_of_the_same_kind_goes_with_a_rising_score()
+	public void A_gap_rolls_the_line_back_and_a_run_of_the_same_kind_goes_with_a_rising_score()
 	{
 		GameManager gm = Play.Level(2);
 		Play.Do("wait 9");
@@ -75,7 +75,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L3_a_group_ahead_of_a_second_gap_rolls_back_until_it_meets_the_line()
+	public void A_group_ahead_of_a_second_gap_rolls_back_until_it_meets_the_line()
 	{
 		Play.Level(2);
 		Play.Do("wait 18");
@@ -89,7 +89,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L4_a_pressed_piece_follows_the_pointer_and_is_put_on_the_customer()
+	public void A_pressed_piece_follows_the_pointer_and_is_put_on_the_customer()
 	{
 		Play.Level(0);
 		Play.Do("wait 5");
@@ -105,7 +105,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L4_a_full_outfit_scores_plays_the_glad_frames_and_a_new_customer_comes()
+	public void A_full_outfit_scores_plays_the_glad_frames_and_a_new_customer_comes()
 	{
 		GameManager gm = Play.Level(0);
 		Play.Do("wait 5");
@@ -122,7 +122,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L4_hovering_tints_a_piece_green_until_the_pointer_leaves()
+	public void Hovering_tints_a_piece_green_until_the_pointer_leaves()
 	{
 		Play.Level(0);
 		Play.Do("wait 5");
@@ -135,7 +135,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L5_a_power_up_flies_by_and_a_tap_uses_it_with_a_cooldown_bar()
+	public void A_power_up_flies_by_and_a_tap_uses_it_with_a_cooldown_bar()
 	{
 		GameManager gm = Play.Level(2, seed: 2);
 		GameObject powerUp = null;
@@ -157,7 +157,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L6_the_life_bar_follows_life_and_at_zero_the_failed_panel_shows_the_score()
+	public void The_life_bar_follows_life_and_at_zero_the_failed_panel_shows_the_score()
 	{
 		GameManager gm = Play.Level(2);
 		gm.score = 25;
@@ -171,7 +171,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L7_reaching_the_target_shows_the_result_saves_progress_and_parades_the_customers()
+	public void Reaching_the_target_shows_the_result_saves_progress_and_parades_the_customers()
 	{
 		GameManager gm = Play.Level(0, maxLevel: 0);
 		Play.Do("click 9 -7", "click 9 -7", "wait 5");
@@ -196,7 +196,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L8_pause_slides_the_panel_in_fades_and_blurs_the_view_and_escape_resumes()
+	public void Pause_slides_the_panel_in_fades_and_blurs_the_view_and_escape_resumes()
 	{
 		GameManager gm = Play.Level(2);
 		Play.Do("click -14.5 9", "wait 1.1");
@@ -213,7 +213,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L8_no_pause_while_the_tutorial_shows_or_after_the_end()
+	public void No_pause_while_the_tutorial_shows_or_after_the_end()
 	{
 		GameManager gm = Play.Level(0, maxLevel: 0);
 		Play.Do("key Escape", "wait 0.5");
@@ -226,7 +226,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L9_after_the_level_again_menu_quit_and_next()
+	public void After_the_level_again_menu_quit_and_next()
 	{
 		GameManager gm = Play.Level(3);
 		gm.AddScore(1000);
@@ -248,7 +248,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L10_music_and_sound_buttons_switch_save_and_apply_the_settings()
+	public void Music_and_sound_buttons_switch_save_and_apply_the_settings()
 	{
 		GameManager gm = Play.Level(2);
 		Play.Do("click -14.5 9", "wait 0.5", "click -4 0", "click 4 0");
@@ -263,7 +263,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L11_the_tutorial_holds_the_game_and_its_page_buttons_turn_and_close_it()
+	public void The_tutorial_holds_the_game_and_its_page_buttons_turn_and_close_it()
 	{
 		GameManager gm = Play.Level(0, maxLevel: 0);
 		Play.Do("wait 3");
@@ -278,7 +278,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L12_the_forum_button_reaches_the_service_and_the_full_version_comes_only_from_the_store()
+	public void The_forum_button_reaches_the_service_and_the_full_version_comes_only_from_the_store()
 	{
 		Play.Level(2);
 		Play.Do("click -14.5 9", "wait 0.5", "click 0 -3");

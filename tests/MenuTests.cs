@@ -2,13 +2,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Scene 0, the menu: one test for each job, M1 to M6.</summary>
+/// <summary>Scene 0, the menu: one test for each thing it offers the player.</summary>
 public class MenuTests
 {
 	static MainMenuControl Menu => Play.Get<MainMenuControl>("Menu");
 
 	[Fact]
-	public void M1_buttons_and_escape_move_between_pages_and_escape_quits_from_the_title()
+	public void Buttons_and_escape_move_between_pages_and_escape_quits_from_the_title()
 	{
 		Play.Menu();
 		Play.Do("click 0 2");
@@ -25,7 +25,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M1_the_saved_page_opens_once_on_the_chapter_of_the_last_level()
+	public void The_saved_page_opens_once_on_the_chapter_of_the_last_level()
 	{
 		Play.Menu();
 		PlayerPrefs.SetInt("MC MenuPage", 2);
@@ -40,7 +40,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_a_chapter_opens_past_its_five_levels_and_a_tap_plays_the_press_frames()
+	public void A_chapter_opens_past_its_five_levels_and_a_tap_plays_the_press_frames()
 	{
 		Play.Menu();
 		PlayerPrefs.SetInt("MC Max level", 6);
@@ -58,7 +58,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_icons_show_the_open_levels_and_a_level_button_starts_that_level()
+	public void Icons_show_the_open_levels_and_a_level_button_starts_that_level()
 	{
 		Play.Menu();
 		PlayerPrefs.SetInt("MC Max level", 6);
@@ -72,7 +72,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_chapter_1s_first_level_asks_for_the_purchase_while_unpaid_and_stays()
+	public void Chapter_1s_first_level_asks_for_the_purchase_while_unpaid_and_stays()
 	{
 		Play.Menu();
 		PlayerPrefs.SetInt("MC Max level", 5);
@@ -87,7 +87,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_the_tutorial_browser_lists_all_thirteen_pages_enlarged_without_buttons_or_clicks()
+	public void The_tutorial_browser_lists_all_thirteen_pages_enlarged_without_buttons_or_clicks()
 	{
 		Play.Menu();
 		Play.Do("click 0 -4", "wait 0.1");
@@ -103,7 +103,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_menu_music_and_clicks_follow_the_saved_settings()
+	public void Menu_music_and_clicks_follow_the_saved_settings()
 	{
 		Play.Menu();
 		Assert.True(Menu.menuBgAudio.isPlaying);
@@ -116,7 +116,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_leaderboard_and_discussion_buttons_reach_the_social_service()
+	public void Leaderboard_and_discussion_buttons_reach_the_social_service()
 	{
 		Play.Menu();
 		Play.Do("click -10 -7", "click 10 -7");

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths that the game rests on.</summary>
 public class RuleTests
 {
 	static readonly int Hair = ClothesManager.CLOTHES_TYPE_HAIR, Hand = ClothesManager.CLOTHES_TYPE_HAND;
