@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class ScoreManager : MonoBehaviour
@@ -87,8 +86,8 @@ public class ScoreManager : MonoBehaviour
 			// Shift takes the ids from the front of the array, so they are shown in their stored
 			// order.
 			object obj = gameManager.humanDoneArray.Shift();
-			print(RuntimeServices.op_Addition("id:", obj));
-			humanDoneControl.Init(RuntimeServices.UnboxInt32(obj), index);
+			print("id:" + obj);
+			humanDoneControl.Init((int)obj, index);
 		}
 		else
 		{
@@ -99,14 +98,14 @@ public class ScoreManager : MonoBehaviour
 	public virtual void SetFailed(int score)
 	{
 		successPanel.SetActiveRecursively(false);
-		spriteScoreText.Text = RuntimeServices.op_Addition(string.Empty, score);
+		spriteScoreText.Text = "" + score;
 	}
 
 	public virtual void SetSuccess(int level, int score, int life, float fTime)
 	{
 		failedPanel.SetActiveRecursively(false);
-		spriteScoreText.Text = RuntimeServices.op_Addition(string.Empty, score);
-		string key = RuntimeServices.op_Addition("MC HighSocre ", level);
+		spriteScoreText.Text = "" + score;
+		string key = "MC HighSocre " + level;
 		int num = 0;
 		if (PlayerPrefs.HasKey(key))
 		{
@@ -115,9 +114,9 @@ public class ScoreManager : MonoBehaviour
 		// The call also refills starIndexArray with the flags for this score, which the next three
 		// lines read.
 		int starTextureIndex = GetStarTextureIndex(score, levelScore[level]);
-		star[0].material.mainTexture = starTexture[RuntimeServices.UnboxInt32(starIndexArray[0])];
-		star[1].material.mainTexture = starTexture[RuntimeServices.UnboxInt32(starIndexArray[1])];
-		star[2].material.mainTexture = starTexture[RuntimeServices.UnboxInt32(starIndexArray[2])];
+		star[0].material.mainTexture = starTexture[(int)starIndexArray[0]];
+		star[1].material.mainTexture = starTexture[(int)starIndexArray[1]];
+		star[2].material.mainTexture = starTexture[(int)starIndexArray[2]];
 		// A score equal to the saved best does not count as a new high score, and the stars are
 		// saved only when the best improves.
 		if (score <= num)
@@ -131,18 +130,18 @@ public class ScoreManager : MonoBehaviour
 			PlayerPrefs.SetInt(key, num);
 			CheckStarPoint(starTextureIndex, level);
 		}
-		spriteHighScoreText.Text = RuntimeServices.op_Addition(string.Empty, num);
+		spriteHighScoreText.Text = "" + num;
 		// Its return value is dropped; the call is made only to reset starIndexArray to the flags
 		// of the best score for highStar.
 		GetStarTextureIndex(num, levelScore[level]);
-		highStar[0].material.mainTexture = starTexture[RuntimeServices.UnboxInt32(starIndexArray[0])];
-		highStar[1].material.mainTexture = starTexture[RuntimeServices.UnboxInt32(starIndexArray[1])];
-		highStar[2].material.mainTexture = starTexture[RuntimeServices.UnboxInt32(starIndexArray[2])];
+		highStar[0].material.mainTexture = starTexture[(int)starIndexArray[0]];
+		highStar[1].material.mainTexture = starTexture[(int)starIndexArray[1]];
+		highStar[2].material.mainTexture = starTexture[(int)starIndexArray[2]];
 		// Starting at 3.2 of 3.5 s means the first group appears about 0.3 s after the result is
 		// shown.
 		showTime = 3.2f;
 		showHumanDone = true;
-		string key2 = RuntimeServices.op_Addition("MC count level ", level);
+		string key2 = "MC count level " + level;
 		int num2 = 0;
 		if (PlayerPrefs.HasKey(key2))
 		{
@@ -200,7 +199,7 @@ public class ScoreManager : MonoBehaviour
 
 	public virtual void CheckStarPoint(int sp, int level)
 	{
-		string key = RuntimeServices.op_Addition("MC Star Point ", level);
+		string key = "MC Star Point " + level;
 		PlayerPrefs.SetInt(key, sp);
 		int num = 0;
 		int num2 = 0;
@@ -212,13 +211,13 @@ public class ScoreManager : MonoBehaviour
 			// they go.
 			for (num3 = 0; num3 < 20; num3++)
 			{
-				key = RuntimeServices.op_Addition("MC Star Point ", num3);
+				key = "MC Star Point " + num3;
 				if (PlayerPrefs.HasKey(key))
 				{
 					lelveStar[num3] = PlayerPrefs.GetInt(key);
 					num += lelveStar[num3];
 				}
-				key2 = RuntimeServices.op_Addition("MC HighSocre ", num3);
+				key2 = "MC HighSocre " + num3;
 				if (PlayerPrefs.HasKey(key2))
 				{
 					num2 += PlayerPrefs.GetInt(key2);
