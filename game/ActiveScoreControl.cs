@@ -5,10 +5,6 @@ using System.Collections;
 public class ActiveScoreControl : MonoBehaviour  {
 	public SpriteText spriteText;
 	
-	public ActiveScoreControl()
-	{
-	}
-	
 	// Use this for initialization
 	public virtual void Start () 
 	{
@@ -48,7 +44,4 @@ public class ActiveScoreControl : MonoBehaviour  {
 	{
 		Destroy(gameObject);
 	}
-	
-	// Script Entry Point
-	public virtual void Main(){}
 }

@@ -438,7 +438,4 @@ public class ClothControl : MonoBehaviour
 		}
 		
 	}
-	
-	// Script Entry Point
-	public virtual void Main() {}
 }

@@ -325,7 +325,4 @@ public class ClothesManager : MonoBehaviour {
 			return canUseFemaleClothSet.Length;
 		}
 	}
-	
-	// Script Entry Point
-	public virtual void Main(){}
 }

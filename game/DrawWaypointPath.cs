@@ -4,10 +4,6 @@ using UnityEngine;
 public class DrawWaypointPath : MonoBehaviour  {
 	
 	public Transform[] movePath;
-	
-	public DrawWaypointPath()
-	{
-	}
 
 	/// <summary>
 	/// Draws the waypoint path in the editor only, for laying out movePath.
@@ -16,7 +12,4 @@ public class DrawWaypointPath : MonoBehaviour  {
 	{
 		iTween.DrawPath(movePath, Color.magenta);
 	}
-	
-	// Script Entry Point
-	public virtual void Main(){}
 }

@@ -18,9 +18,6 @@ public class HighlightTouchCloth : MonoBehaviour
 	public LayerMask layerCloth;
 	public LayerMask layerTouch;
 	public LayerMask layerProps;
-	public HighlightTouchCloth()
-	{
-	}
 
 	public virtual void Update()
 	{
@@ -114,9 +111,5 @@ public class HighlightTouchCloth : MonoBehaviour
 			this.specialCloth.SetActiveRecursively(true);
 			this.specialClothControl.SetPlaneTexture(this.takeObject);
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

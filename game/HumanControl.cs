@@ -577,8 +577,4 @@ public class HumanControl : MonoBehaviour
 		}
 		return count * 15 * pat;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

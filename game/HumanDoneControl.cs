@@ -188,8 +188,4 @@ public class HumanDoneControl : MonoBehaviour
 	{
 		UnityEngine.Object.Destroy(this.gameObject);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

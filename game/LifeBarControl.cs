@@ -8,9 +8,6 @@ using UnityEngine;
 public class LifeBarControl : MonoBehaviour
 {
 	public float factor;
-	public LifeBarControl()
-	{
-	}
 
 	public virtual void ChangeValue(float value)
 	{
@@ -35,9 +32,5 @@ public class LifeBarControl : MonoBehaviour
 		Vector2 mainTextureScale = this.renderer.material.mainTextureScale;
 		mainTextureScale.y = value;
 		this.renderer.material.mainTextureScale = mainTextureScale;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -105,8 +105,4 @@ public class ScenesSelectControl : MonoBehaviour
 			mainMenuControl.ScenesSelectToLevelsSelect(sceneIndex);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

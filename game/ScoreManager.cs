@@ -258,8 +258,4 @@ public class ScoreManager : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
