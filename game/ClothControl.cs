@@ -73,9 +73,9 @@ public class ClothControl : MonoBehaviour
 	{
 		clothesManager = (ClothesManager)GameObject.Find("Clothes").GetComponent(typeof(ClothesManager));
 		gameManager = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
-		movePathManager = (MovePathManager)gameManager.GetMovePath();
+		movePathManager = gameManager.GetMovePath();
 		
-		clothMaterialsArray = (Material[])clothesManager.clothMaterialsArray;
+		clothMaterialsArray = clothesManager.clothMaterialsArray;
 		
 		particle = GameObject.Find("StarParticle");
 		par = (ParticleEmitter)particle.GetComponent(typeof(ParticleEmitter));
@@ -84,9 +84,9 @@ public class ClothControl : MonoBehaviour
 	// Use this for initialization
 	public virtual void Start ()
 	{
-		distanceArray = (float[])movePathManager.GetDistanceArray();
-		movePath = (Transform[])movePathManager.GetMovePathArray();
-		speedArray = (float[])movePathManager.GetSpeedArray();
+		distanceArray = movePathManager.GetDistanceArray();
+		movePath = movePathManager.GetMovePathArray();
+		speedArray = movePathManager.GetSpeedArray();
 		speed = movePathManager.GetSpeed() * gameManager.GetLevelColthesMoveSpeed();
 		
 		plane.renderer.material = clothMaterialsArray[matIndex];
@@ -423,7 +423,7 @@ public class ClothControl : MonoBehaviour
 	
 	public virtual void AddActiveScore(int score) 
 	{
-		activeScoreTemp = (GameObject)Instantiate(activeScore, activeScorePosition, Quaternion.identity) as GameObject;
+		activeScoreTemp = Instantiate(activeScore, activeScorePosition, Quaternion.identity) as GameObject;
 		activeScoreText = (SpriteText)activeScoreTemp.GetComponent(typeof(SpriteText));
 		
 		

@@ -56,7 +56,7 @@ public class ClothesManager : MonoBehaviour {
 		isSpeedCooldown = false;
 		isRecycleCooldown = false;
 		
-		movePathManager = (MovePathManager)gameManager.GetMovePath();
+		movePathManager = gameManager.GetMovePath();
 	}
 	
 	// Use this for initialization
@@ -68,13 +68,13 @@ public class ClothesManager : MonoBehaviour {
 	public virtual void AddCloth() 
 	{
 		GameObject go = null;
-		go = (GameObject)Instantiate(clothPrefab, movePathManager.movePath[0].position, Quaternion.identity) as GameObject;
+		go = Instantiate(clothPrefab, movePathManager.movePath[0].position, Quaternion.identity) as GameObject;
 		ClothControl tempClothControl = (ClothControl)go.GetComponent(typeof(ClothControl));
 		
 		int clothTypeIndex;
 		// Random.Range with ints excludes the upper bound, so the index is 0 to 2.
 		clothTypeIndex = Random.Range(0, 3);
-		tempClothControl.clothType = (int)GetClothType(clothTypeIndex);
+		tempClothControl.clothType = GetClothType(clothTypeIndex);
 		
 		
 		tempClothControl.clothSetIndex = canUseClothSet[Random.Range(0, canUseClothSet.Length)];
@@ -217,7 +217,7 @@ public class ClothesManager : MonoBehaviour {
 	public virtual void SetAdjustSpeed(float speed)
 	{
 		// Every speed power-up restarts the full 10 s cooldown.
-		adjustSpeed = (float)speed;
+		adjustSpeed = speed;
 		
 		speedCooldown = 0;
 		isSpeedCooldown = true;

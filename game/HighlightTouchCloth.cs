@@ -29,7 +29,7 @@ public class HighlightTouchCloth : MonoBehaviour
 		RaycastHit raycastHit = new RaycastHit();
 		// A prop hit on press takes priority; cloth is only hover-picked when no prop was clicked
 		// this frame.
-		if (Input.GetMouseButtonDown(0) && Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out raycastHit, (float)20, this.layerProps))
+		if (Input.GetMouseButtonDown(0) && Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out raycastHit, 20, this.layerProps))
 		{
 			this.propsObject = raycastHit.transform.gameObject;
 			this.propsControl = (PropsControl)this.propsObject.GetComponent(typeof(PropsControl));
@@ -37,7 +37,7 @@ public class HighlightTouchCloth : MonoBehaviour
 		}
 		else
 		{
-			if (Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out raycastHit, (float)20, this.layerCloth))
+			if (Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out raycastHit, 20, this.layerCloth))
 			{
 				this.takeObject = raycastHit.transform.gameObject;
 			}
@@ -65,7 +65,7 @@ public class HighlightTouchCloth : MonoBehaviour
 					}
 				}
 				RaycastHit raycastHit2 = new RaycastHit();
-				if (Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out raycastHit2, (float)20, this.layerTouch))
+				if (Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out raycastHit2, 20, this.layerTouch))
 				{
 					this.StartCoroutine(this.DragObject(raycastHit2.distance, raycastHit2.point, camera.ScreenPointToRay(Input.mousePosition).direction));
 				}
@@ -96,7 +96,7 @@ public class HighlightTouchCloth : MonoBehaviour
 		{
 			Ray ray = mainCamera.ScreenPointToRay(Input.mousePosition);
 			RaycastHit raycastHit = new RaycastHit();
-			if (Physics.Raycast(mainCamera.ScreenPointToRay(Input.mousePosition), out raycastHit, (float)20, this.layerTouch))
+			if (Physics.Raycast(mainCamera.ScreenPointToRay(Input.mousePosition), out raycastHit, 20, this.layerTouch))
 			{
 				this.specialCloth.transform.position = raycastHit.point;
 			}

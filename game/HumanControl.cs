@@ -58,8 +58,8 @@ public class HumanControl : MonoBehaviour
 		this.animTimePerFrame = 0.1f;
 		this.putOnMaxTime = 1f;
 		this.patienceMaxTime = 15f;
-		this.sheetTotalRow = (float)4;
-		this.sheetTotalHigh = (float)2;
+		this.sheetTotalRow = 4;
+		this.sheetTotalHigh = 2;
 		// Slots are hair, hand and pants set indices, in that order; they also form the three
 		// digits passed to SaveHumanDone.
 		this.putOnClothesArray = new int[3];
@@ -138,7 +138,7 @@ public class HumanControl : MonoBehaviour
 				if (this.specialClothControl.clothSetIndex == 9)
 				{
 					Vector3 vector = this.hand.transform.localPosition;
-					vector.x = (float)0;
+					vector.x = 0;
 					this.hand.transform.localPosition = vector;
 				}
 			}
@@ -256,7 +256,7 @@ public class HumanControl : MonoBehaviour
 		}
 		this.sheetCount.x = num;
 		// The 0.5 base selects the upper half of the texture; each row adds 1/sheetTotalHigh.
-		this.sheetOffset = new Vector2(this.sheetCount.x / this.sheetTotalRow, (float)0.5 + this.sheetCount.y / this.sheetTotalHigh);
+		this.sheetOffset = new Vector2(this.sheetCount.x / this.sheetTotalRow, 0.5f + this.sheetCount.y / this.sheetTotalHigh);
 		this.body.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);
 		if ((this.putOnClothes | ClothesManager.CLOTHES_TYPE_HAIR) != 0)
 		{
@@ -282,15 +282,15 @@ public class HumanControl : MonoBehaviour
 			"time",
 			1,
 			"from",
-			(float)1,
+			1f,
 			"to",
-			(float)0,
+			0f,
 			"easetype",
 			"easeincubic",
 			"onupdate",
 			"SetFadeInAndOut",
 			"delay",
-			(float)0.01,
+			0.01f,
 			"oncomplete",
 			"ResetHuman"
 		}));
@@ -320,16 +320,16 @@ public class HumanControl : MonoBehaviour
 		this.hair.renderer.material.mainTexture = this.emptyTexture;
 		this.hand.renderer.material.mainTexture = this.emptyTexture;
 		this.pants.renderer.material.mainTexture = this.emptyTexture;
-		this.body.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, (float)0.5));
-		this.hair.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, (float)0.5));
-		this.hand.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, (float)0.5));
-		this.pants.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, (float)0.5));
-		this.face_Motion.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, (float)0.5));
+		this.body.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, 0.5f));
+		this.hair.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, 0.5f));
+		this.hand.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, 0.5f));
+		this.pants.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, 0.5f));
+		this.face_Motion.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, 0.5f));
 		this.frameNumber = 0;
-		this.animTime = (float)0;
+		this.animTime = 0;
 		this.faceType = 0;
 		this.putOnClothes = 0;
-		this.patiencePassTime = (float)0;
+		this.patiencePassTime = 0;
 		this.patiencePoint = 4;
 		Vector3 localScale = this.patience.transform.localScale;
 		localScale.x = 0.6f;
@@ -359,15 +359,15 @@ public class HumanControl : MonoBehaviour
 			localPosition2.x = 0.36f;
 			this.hand.transform.localPosition = localPosition2;
 		}
-		this.SetFadeInAndOut((float)0);
+		this.SetFadeInAndOut(0);
 		iTween.ValueTo(this.gameObject, iTween.Hash(new object[]
 		{
 			"time",
 			1,
 			"from",
-			(float)0,
+			0f,
 			"to",
-			(float)1,
+			1f,
 			"easetype",
 			"easeincubic",
 			"onupdate",
@@ -380,7 +380,7 @@ public class HumanControl : MonoBehaviour
 	public virtual void SetPutonEnable()
 	{
 		this.enablePuton = true;
-		this.patiencePassTime = (float)0;
+		this.patiencePassTime = 0;
 		this.face_patience.renderer.material = this.faceMaterials[this.GetFacePatienceMaterial(this.patiencePoint)];
 	}
 
@@ -555,7 +555,7 @@ public class HumanControl : MonoBehaviour
 		Vector3 position = this.transform.position;
 		position.y += 2f;
 		position.z -= 1;
-		this.activeScoreTemp = (GameObject)(UnityEngine.Object.Instantiate(this.activeScore, position, Quaternion.identity) as GameObject);
+		this.activeScoreTemp = UnityEngine.Object.Instantiate(this.activeScore, position, Quaternion.identity) as GameObject;
 		this.activeScoreText = (SpriteText)this.activeScoreTemp.GetComponent(typeof(SpriteText));
 		this.activeScoreText.Text = ((score <= 0) ? ("" + score) : ("+" + score));
 		this.gameManager.AddScore(score);

@@ -28,8 +28,8 @@ public class HumanDoneControl : MonoBehaviour
 	public HumanDoneControl()
 	{
 		this.animTimePerFrame = 0.1f;
-		this.sheetTotalRow = (float)4;
-		this.sheetTotalHigh = (float)2;
+		this.sheetTotalRow = 4;
+		this.sheetTotalHigh = 2;
 	}
 
 	public virtual void Start()
@@ -109,7 +109,7 @@ public class HumanDoneControl : MonoBehaviour
 			if (num8 == 9)
 			{
 				Vector3 localPosition7 = this.hand.transform.localPosition;
-				localPosition7.x = (float)0;
+				localPosition7.x = 0;
 				this.hand.transform.localPosition = localPosition7;
 			}
 		}
@@ -142,7 +142,7 @@ public class HumanDoneControl : MonoBehaviour
 			this.sheetCount.y = this.sheetCount.y + 1;
 		}
 		this.sheetCount.x = num;
-		this.sheetOffset = new Vector2(this.sheetCount.x / this.sheetTotalRow, (float)0.5 + this.sheetCount.y / this.sheetTotalHigh);
+		this.sheetOffset = new Vector2(this.sheetCount.x / this.sheetTotalRow, 0.5f + this.sheetCount.y / this.sheetTotalHigh);
 		this.body.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);
 		this.hair.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);
 		this.hand.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);
@@ -161,9 +161,9 @@ public class HumanDoneControl : MonoBehaviour
 			"time",
 			1,
 			"from",
-			(float)1,
+			1f,
 			"to",
-			(float)0,
+			0f,
 			"easetype",
 			"easeincubic",
 			"onupdate",

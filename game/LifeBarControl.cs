@@ -21,7 +21,7 @@ public class LifeBarControl : MonoBehaviour
 		}
 		// Moving down by half the lost height keeps the bottom anchored, e.g. value 0.5 with
 		// factor 2 gives y -0.5 and scale 1.
-		float num = (value - 1) * (float)0.5 * this.factor;
+		float num = (value - 1) * 0.5f * this.factor;
 		Vector3 localPosition = this.transform.localPosition;
 		localPosition.y = num;
 		this.transform.localPosition = localPosition;

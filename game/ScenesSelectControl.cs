@@ -82,7 +82,7 @@ public class ScenesSelectControl : MonoBehaviour
 		animationTime += Time.deltaTime;
 		// Frames step every 0.2 s: frame 1 shows texture[3], frame 2 goes back to texture[1], and
 		// the third step opens level selection, about 0.6 s after the press.
-		if (!(animationTime <= animTimePerFrame))
+		if (animationTime > animTimePerFrame)
 		{
 			// The leftover time is kept rather than zeroed, so a long frame does not push back the
 			// next step.

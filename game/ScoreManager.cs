@@ -63,7 +63,7 @@ public class ScoreManager : MonoBehaviour
 		if (showHumanDone)
 		{
 			showTime += Time.deltaTime;
-			if (!(showTime <= showMaxTime))
+			if (showTime > showMaxTime)
 			{
 				CreateHumanDone(0);
 				CreateHumanDone(1);
@@ -167,7 +167,7 @@ public class ScoreManager : MonoBehaviour
 	{
 		int result = 0;
 		starIndexArray.Clear();
-		if (!((float)score <= (float)maxscore * 0.5f))
+		if (score > maxscore * 0.5f)
 		{
 			starIndexArray.Push(1);
 			result = 1;
@@ -176,7 +176,7 @@ public class ScoreManager : MonoBehaviour
 		{
 			starIndexArray.Push(0);
 		}
-		if (!((float)score <= (float)maxscore * 0.75f + 200f))
+		if (score > maxscore * 0.75f + 200f)
 		{
 			starIndexArray.Push(1);
 			result = 2;
@@ -185,7 +185,7 @@ public class ScoreManager : MonoBehaviour
 		{
 			starIndexArray.Push(0);
 		}
-		if (!((float)score <= (float)maxscore * 0.88f + 280f))
+		if (score > maxscore * 0.88f + 280f)
 		{
 			starIndexArray.Push(1);
 			result = 3;
