@@ -90,10 +90,7 @@ public class ClothesManager : MonoBehaviour {
 		// 设置该件衣服的前后件衣服
 		if (lastCreateCloth != null)
 		{
-			// Despite its name, this variable first holds the new piece and then the previous
-			// newest one.
-			lastCreateClothControl = (ClothControl)go.GetComponent(typeof(ClothControl));
-			lastCreateClothControl.SetPreviousCloth(lastCreateCloth);
+			tempClothControl.SetPreviousCloth(lastCreateCloth);
 			
 			lastCreateClothControl = (ClothControl)lastCreateCloth.GetComponent(typeof(ClothControl));
 			lastCreateClothControl.SetNextCloth(go);
@@ -279,8 +276,8 @@ public class ClothesManager : MonoBehaviour {
 	{
 		UnityScript.Lang.Array maleClothSetArray = new UnityScript.Lang.Array();
 		UnityScript.Lang.Array femaleClothSetArray = new UnityScript.Lang.Array();
-		int[] array = canUseClothSet;for(int ikk = 0; ikk < array.Length; ikk++) {
-			int i = array[ikk];
+		foreach (int i in canUseClothSet)
+		{
 			if (GetClothSex(i))
 			{
 				femaleClothSetArray.Push(i);

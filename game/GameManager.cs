@@ -294,11 +294,11 @@ public class GameManager : MonoBehaviour {
 		iTween.CameraFadeAdd(blackScreen, 0);
 	}
 	
-	virtual public void SetActiveHuman(int SubLife){
+	virtual public void SetActiveHuman(int index){
 		// 外 -> 內
-		if(SubLife == 0) human[2].SetActiveRecursively(true);
-		else if(SubLife == 1) human[3].SetActiveRecursively(true);
-		else if(SubLife == 2) human[0].SetActiveRecursively(true);
+		if(index == 0) human[2].SetActiveRecursively(true);
+		else if(index == 1) human[3].SetActiveRecursively(true);
+		else if(index == 2) human[0].SetActiveRecursively(true);
 	}
 	
 	virtual public void Update (){
@@ -525,7 +525,7 @@ public class GameManager : MonoBehaviour {
 		else humanNum = 4;
 	}
 	
-	virtual public bool GetHumanSex(int SubLife){
+	virtual public bool GetHumanSex(int humanIndex){
 		if(level == 0 || level == 2 || level == 4 || level == 12 || level == 16) return true;	// 女
 		else if(level == 1 || level == 3 || level == 5 || level == 13 || level == 17) return false;	// 男
 		else if(level == 6 || level == 7 || level == 8){
@@ -539,7 +539,7 @@ public class GameManager : MonoBehaviour {
 				// On levels 6–8 the later human takes the opposite sex of the other slot, so a
 				// pair is always mixed. Slot 1 is compared with slot 2, and any other slot with
 				// slot 1.
-				int id = (SubLife==1?2:1);
+				int id = (humanIndex==1?2:1);
 				return !humanControlArray[id].sex;
 			}
 		}else if(level == 9 || level == 10 || level == 11){
@@ -548,11 +548,11 @@ public class GameManager : MonoBehaviour {
 				if(Random.Range(0,2) == 0)return false;	// 男
 				else return true;	// 女
 			}else{
-				humanControlArray[SubLife].sex = (Random.Range(0,2)==0?false:true);
+				humanControlArray[humanIndex].sex = (Random.Range(0,2)==0?false:true);
 				// If the new random sex matches every other slot checked, it is flipped, so a
 				// group is never all one sex. Slot 0 is left out of this check on levels 9–11.
-				if(humanControlArray[SubLife].sex == humanControlArray[1].sex && humanControlArray[SubLife].sex == humanControlArray[2].sex && humanControlArray[SubLife].sex == humanControlArray[3].sex) humanControlArray[SubLife].sex = !humanControlArray[SubLife].sex;
-				return humanControlArray[SubLife].sex;
+				if(humanControlArray[humanIndex].sex == humanControlArray[1].sex && humanControlArray[humanIndex].sex == humanControlArray[2].sex && humanControlArray[humanIndex].sex == humanControlArray[3].sex) humanControlArray[humanIndex].sex = !humanControlArray[humanIndex].sex;
+				return humanControlArray[humanIndex].sex;
 			}			
 		}else{
 			if(firstHumanSex){
@@ -560,9 +560,9 @@ public class GameManager : MonoBehaviour {
 				if(Random.Range(0,2) == 0)return false;	// 男
 				else return true;	// 女
 			}else{
-				humanControlArray[SubLife].sex = (Random.Range(0,2)==0?false:true);
-				if(humanControlArray[SubLife].sex == humanControlArray[0].sex && humanControlArray[SubLife].sex == humanControlArray[1].sex && humanControlArray[SubLife].sex == humanControlArray[2].sex && humanControlArray[SubLife].sex == humanControlArray[3].sex) humanControlArray[SubLife].sex = !humanControlArray[SubLife].sex;
-				return humanControlArray[SubLife].sex;
+				humanControlArray[humanIndex].sex = (Random.Range(0,2)==0?false:true);
+				if(humanControlArray[humanIndex].sex == humanControlArray[0].sex && humanControlArray[humanIndex].sex == humanControlArray[1].sex && humanControlArray[humanIndex].sex == humanControlArray[2].sex && humanControlArray[humanIndex].sex == humanControlArray[3].sex) humanControlArray[humanIndex].sex = !humanControlArray[humanIndex].sex;
+				return humanControlArray[humanIndex].sex;
 			}
 		}
 	}

@@ -64,10 +64,10 @@ public class HighlightTouchCloth : MonoBehaviour
 						this.SetSpecialCloth();
 					}
 				}
-				RaycastHit raycastHit2 = new RaycastHit();
-				if (Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out raycastHit2, 20, this.layerTouch))
+				RaycastHit touchHit = new RaycastHit();
+				if (Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out touchHit, 20, this.layerTouch))
 				{
-					this.StartCoroutine(this.DragObject(raycastHit2.distance, raycastHit2.point, camera.ScreenPointToRay(Input.mousePosition).direction));
+					this.StartCoroutine(this.DragObject(touchHit.distance, touchHit.point, camera.ScreenPointToRay(Input.mousePosition).direction));
 				}
 			}
 		}
@@ -88,13 +88,10 @@ public class HighlightTouchCloth : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator DragObject(float distance, Vector3 hitpoint, Vector3 dir)
 	{
-		float startTime = Time.time;
-		Vector3 mousePos = Input.mousePosition;
 		this.specialCloth.transform.position = hitpoint;
 		Camera mainCamera = this.FindCamera();
 		while (Input.GetMouseButton(0))
 		{
-			Ray ray = mainCamera.ScreenPointToRay(Input.mousePosition);
 			RaycastHit raycastHit = new RaycastHit();
 			if (Physics.Raycast(mainCamera.ScreenPointToRay(Input.mousePosition), out raycastHit, 20, this.layerTouch))
 			{

@@ -159,14 +159,14 @@ public class HumanControl : MonoBehaviour
 			this.face_patience.renderer.enabled = false;
 			this.face_puton.renderer.enabled = false;
 			int clothSetCountBySex = this.clothesManager.GetClothSetCountBySex(this.sex);
-			int num = 1;
+			int score = 1;
 			// A matching set scores only when all three slots share one set index; mixing sets
 			// scores 0 and AddActiveScore then shows nothing.
 			if (this.putOnClothesArray[0] == this.putOnClothesArray[1] && this.putOnClothesArray[0] == this.putOnClothesArray[2])
 			{
 				if (this.putOnClothesArray[0] == this.favorClothSet)
 				{
-					num = this.CalculateScoreByFavorAndPatiencePoint(2, this.patiencePoint, clothSetCountBySex);
+					score = this.CalculateScoreByFavorAndPatiencePoint(2, this.patiencePoint, clothSetCountBySex);
 					this.face_patience.renderer.material = this.faceMaterials[0];
 					if (GameManager.soundPlay == 1)
 					{
@@ -182,7 +182,7 @@ public class HumanControl : MonoBehaviour
 				}
 				else
 				{
-					num = this.CalculateScoreByFavorAndPatiencePoint(1, this.patiencePoint, clothSetCountBySex);
+					score = this.CalculateScoreByFavorAndPatiencePoint(1, this.patiencePoint, clothSetCountBySex);
 					this.face_patience.renderer.material = this.faceMaterials[11];
 					if (GameManager.soundPlay == 1)
 					{
@@ -192,7 +192,7 @@ public class HumanControl : MonoBehaviour
 			}
 			else
 			{
-				num = this.CalculateScoreByFavorAndPatiencePoint(0, this.patiencePoint, clothSetCountBySex);
+				score = this.CalculateScoreByFavorAndPatiencePoint(0, this.patiencePoint, clothSetCountBySex);
 				this.face_patience.renderer.material = this.faceMaterials[5];
 				if (GameManager.soundPlay == 1)
 				{
@@ -202,7 +202,7 @@ public class HumanControl : MonoBehaviour
 			// Encodes the outfit as hair*100 + hand*10 + pants, e.g. sets 5,5,5 give 555;
 			// HumanDoneControl.Init decodes this, so indices must stay below 10.
 			this.gameManager.SaveHumanDone(this.putOnClothesArray[0] * 100 + this.putOnClothesArray[1] * 10 + this.putOnClothesArray[2]);
-			this.AddActiveScore(num);
+			this.AddActiveScore(score);
 			this.face_Motion.renderer.enabled = true;
 			this.enablePuton = false;
 		}
@@ -247,14 +247,14 @@ public class HumanControl : MonoBehaviour
 			}
 		}
 		this.sheetCount.y = 0;
-		int num = this.frameNumber;
+		int column = this.frameNumber;
 		// Splits the frame into column and row of a four-wide sheet: frames 0 to 3 are row 0 and
 		// frames 4 to 7 row 1.
-		for (; num >= this.sheetTotalRow; num = (int)(num - this.sheetTotalRow))
+		for (; column >= this.sheetTotalRow; column = (int)(column - this.sheetTotalRow))
 		{
 			this.sheetCount.y = this.sheetCount.y + 1;
 		}
-		this.sheetCount.x = num;
+		this.sheetCount.x = column;
 		// The 0.5 base selects the upper half of the texture; each row adds 1/sheetTotalHigh.
 		this.sheetOffset = new Vector2(this.sheetCount.x / this.sheetTotalRow, 0.5f + this.sheetCount.y / this.sheetTotalHigh);
 		this.body.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);
@@ -355,9 +355,9 @@ public class HumanControl : MonoBehaviour
 		{
 			this.body.renderer.material.mainTexture = this.manTexture[0];
 			this.face_Motion.renderer.material.mainTexture = this.faceTexture[0];
-			Vector3 localPosition2 = this.hand.transform.localPosition;
-			localPosition2.x = 0.36f;
-			this.hand.transform.localPosition = localPosition2;
+			Vector3 localPosition = this.hand.transform.localPosition;
+			localPosition.x = 0.36f;
+			this.hand.transform.localPosition = localPosition;
 		}
 		this.SetFadeInAndOut(0);
 		iTween.ValueTo(this.gameObject, iTween.Hash(new object[]
@@ -417,17 +417,14 @@ public class HumanControl : MonoBehaviour
 	{
 		if (this.patiencePoint > 0)
 		{
-			float num = (float)0.60 * (float)this.patiencePoint * (float)0.25;
 			Vector3 localScale = this.patience.transform.localScale;
-			localScale.x = num;
+			localScale.x = 0.6f * this.patiencePoint * 0.25f;
 			this.patience.transform.localScale = localScale;
 			this.patience.renderer.material = this.patiencePointMaterials[this.patiencePoint - 1];
 			this.face_patience.renderer.material = this.faceMaterials[this.GetFacePatienceMaterial(this.patiencePoint)];
 		}
 		else
 		{
-			Vector3 position = this.transform.position;
-			position.z -= 1;
 			this.gameManager.SubLife(3);
 			this.gameManager.IncreaseHumanLost();
 			if (this.sex)

@@ -44,58 +44,52 @@ public class HumanDoneControl : MonoBehaviour
 	{
 		if (posIndex == 0)
 		{
-			int num = -110;
 			Vector3 localPosition = this.transform.localPosition;
-			localPosition.x = num;
+			localPosition.x = -110;
 			this.transform.localPosition = localPosition;
 		}
 		else
 		{
 			if (posIndex == 1)
 			{
-				int num2 = -55;
-				Vector3 localPosition2 = this.transform.localPosition;
-				localPosition2.x = num2;
-				this.transform.localPosition = localPosition2;
+				Vector3 localPosition = this.transform.localPosition;
+				localPosition.x = -55;
+				this.transform.localPosition = localPosition;
 			}
 			else
 			{
 				if (posIndex == 2)
 				{
-					int num3 = 0;
-					Vector3 localPosition3 = this.transform.localPosition;
-					localPosition3.x = num3;
-					this.transform.localPosition = localPosition3;
+					Vector3 localPosition = this.transform.localPosition;
+					localPosition.x = 0;
+					this.transform.localPosition = localPosition;
 				}
 				else
 				{
 					if (posIndex == 3)
 					{
-						int num4 = 55;
-						Vector3 localPosition4 = this.transform.localPosition;
-						localPosition4.x = num4;
-						this.transform.localPosition = localPosition4;
+						Vector3 localPosition = this.transform.localPosition;
+						localPosition.x = 55;
+						this.transform.localPosition = localPosition;
 					}
 					else
 					{
-						int num5 = 110;
-						Vector3 localPosition5 = this.transform.localPosition;
-						localPosition5.x = num5;
-						this.transform.localPosition = localPosition5;
+						Vector3 localPosition = this.transform.localPosition;
+						localPosition.x = 110;
+						this.transform.localPosition = localPosition;
 					}
 				}
 			}
 		}
 		// Decodes hair*100 + hand*10 + pants, e.g. 537 gives hair 5, hand 3, pants 7.
-		int num6 = setIndex / 100;
-		int num7 = setIndex - num6 * 100;
-		int num8 = num7 / 10;
-		int num9 = setIndex - num6 * 100 - num8 * 10;
-		Vector3 localPosition6 = this.hand.transform.localPosition;
-		localPosition6.x = 0.36f;
-		this.hand.transform.localPosition = localPosition6;
+		int hairSet = setIndex / 100;
+		int handSet = (setIndex - hairSet * 100) / 10;
+		int pantsSet = setIndex - hairSet * 100 - handSet * 10;
+		Vector3 handPosition = this.hand.transform.localPosition;
+		handPosition.x = 0.36f;
+		this.hand.transform.localPosition = handPosition;
 		// Sex is inferred from the hair set: below 5 is male, 5 and up female.
-		if (num6 < 5)
+		if (hairSet < 5)
 		{
 			this.sex = false;
 			this.body.renderer.material.mainTexture = this.manTexture[0];
@@ -106,16 +100,16 @@ public class HumanDoneControl : MonoBehaviour
 			this.sex = true;
 			this.body.renderer.material.mainTexture = this.manTexture[1];
 			this.face_Motion.renderer.material.mainTexture = this.faceTexture[1];
-			if (num8 == 9)
+			if (handSet == 9)
 			{
-				Vector3 localPosition7 = this.hand.transform.localPosition;
-				localPosition7.x = 0;
-				this.hand.transform.localPosition = localPosition7;
+				Vector3 localPosition = this.hand.transform.localPosition;
+				localPosition.x = 0;
+				this.hand.transform.localPosition = localPosition;
 			}
 		}
-		this.hair.renderer.material.mainTexture = this.manTexture[num6 * 3 + 2];
-		this.hand.renderer.material.mainTexture = this.manTexture[num8 * 3 + 3];
-		this.pants.renderer.material.mainTexture = this.manTexture[num9 * 3 + 4];
+		this.hair.renderer.material.mainTexture = this.manTexture[hairSet * 3 + 2];
+		this.hand.renderer.material.mainTexture = this.manTexture[handSet * 3 + 3];
+		this.pants.renderer.material.mainTexture = this.manTexture[pantsSet * 3 + 4];
 		this.face_Motion.renderer.enabled = false;
 	}
 
@@ -136,12 +130,12 @@ public class HumanDoneControl : MonoBehaviour
 			}
 		}
 		this.sheetCount.y = 0;
-		int num = this.frameNumber;
-		for (; num >= this.sheetTotalRow; num = (int)(num - this.sheetTotalRow))
+		int column = this.frameNumber;
+		for (; column >= this.sheetTotalRow; column = (int)(column - this.sheetTotalRow))
 		{
 			this.sheetCount.y = this.sheetCount.y + 1;
 		}
-		this.sheetCount.x = num;
+		this.sheetCount.x = column;
 		this.sheetOffset = new Vector2(this.sheetCount.x / this.sheetTotalRow, 0.5f + this.sheetCount.y / this.sheetTotalHigh);
 		this.body.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);
 		this.hair.renderer.material.SetTextureOffset("_MainTex", this.sheetOffset);

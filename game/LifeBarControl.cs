@@ -21,13 +21,11 @@ public class LifeBarControl : MonoBehaviour
 		}
 		// Moving down by half the lost height keeps the bottom anchored, e.g. value 0.5 with
 		// factor 2 gives y -0.5 and scale 1.
-		float num = (value - 1) * 0.5f * this.factor;
 		Vector3 localPosition = this.transform.localPosition;
-		localPosition.y = num;
+		localPosition.y = (value - 1) * 0.5f * this.factor;
 		this.transform.localPosition = localPosition;
-		float num2 = value * this.factor;
 		Vector3 localScale = this.transform.localScale;
-		localScale.y = num2;
+		localScale.y = value * this.factor;
 		this.transform.localScale = localScale;
 		Vector2 mainTextureScale = this.renderer.material.mainTextureScale;
 		mainTextureScale.y = value;

@@ -129,7 +129,7 @@ public class MainMenuControl : MonoBehaviour {
 		
 		// Every level button shares the chapter's texture, so levelTextrue needs one entry per
 		// chapter and sceneIndex must be below its length.
-		foreach (Renderer ua in levelRenderer) { ua.material.mainTexture = levelTextrue[sceneIndex]; }
+		foreach (Renderer iconRenderer in levelRenderer) { iconRenderer.material.mainTexture = levelTextrue[sceneIndex]; }
 		// Icons come in pairs per slot, and hiding one of each pair leaves the other shown. The
 		// first slot of a chapter unlocks when maxLevel reaches sceneIndex*5+1, so with chapter 1
 		// and maxLevel 6, slots one and two are open.

@@ -72,11 +72,11 @@ public class MovePathManager : MonoBehaviour {
         // Time for an item of length clothSize to clear its own length, plus a 0.3 s gap. At size
         // 2 and speed 1.5 that is about 1.63 s.
         createTimeCooldown = clothSize/moveSpeed + 0.3f;
-        float pos = iTween.PathLength(prePath);
+        float prePathLength = iTween.PathLength(prePath);
         // Speed and size become fractions of the prePath length, so they can be added straight to
         // a 0..1 path percentage.
-        moveSpeedProportion = moveSpeed / pos;
-        clothSizeProportion = clothSize / pos;
+        moveSpeedProportion = moveSpeed / prePathLength;
+        clothSizeProportion = clothSize / prePathLength;
     }
     
     public virtual void OnDrawGizmos () {

@@ -30,11 +30,12 @@ public class ScenesSelectControl : MonoBehaviour
 		isPlayAnimation = false;
 		animationTime = 0;
 		frameNumber = 0;
-		int num = mainMenuControl.GetMaxLevel();
+		int maxLevel = mainMenuControl.GetMaxLevel();
 		// Each scene unlocks once the highest level reached passes another multiple of 5; scene 0
-		// is open from the start. With a max level of 12, num2 is 2, so scenes 0 to 2 are open.
-		int num2 = num / 5;
-		if (num2 >= sceneIndex)
+		// is open from the start. With a max level of 12, lastOpenScene is 2, so scenes 0 to 2 are
+		// open.
+		int lastOpenScene = maxLevel / 5;
+		if (lastOpenScene >= sceneIndex)
 		{
 			base.renderer.material.mainTexture = texture[1];
 			@lock = false;

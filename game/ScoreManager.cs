@@ -77,17 +77,17 @@ public class ScoreManager : MonoBehaviour
 
 	public virtual void CreateHumanDone(int index)
 	{
-		GameObject original = null;
+		GameObject humanDoneObject = null;
 		HumanDoneControl humanDoneControl = null;
 		if (gameManager.humanDoneArray.length > 0)
 		{
-			original = (UnityEngine.Object.Instantiate(humanDone, new Vector3(0f, 111f, 0f), Quaternion.identity) as GameObject);
-			humanDoneControl = (HumanDoneControl)original.GetComponent(typeof(HumanDoneControl));
+			humanDoneObject = (UnityEngine.Object.Instantiate(humanDone, new Vector3(0f, 111f, 0f), Quaternion.identity) as GameObject);
+			humanDoneControl = (HumanDoneControl)humanDoneObject.GetComponent(typeof(HumanDoneControl));
 			// Shift takes the ids from the front of the array, so they are shown in their stored
 			// order.
-			object obj = gameManager.humanDoneArray.Shift();
-			print("id:" + obj);
-			humanDoneControl.Init((int)obj, index);
+			object id = gameManager.humanDoneArray.Shift();
+			print("id:" + id);
+			humanDoneControl.Init((int)id, index);
 		}
 		else
 		{
@@ -106,10 +106,10 @@ public class ScoreManager : MonoBehaviour
 		failedPanel.SetActiveRecursively(false);
 		spriteScoreText.Text = "" + score;
 		string key = "MC HighSocre " + level;
-		int num = 0;
+		int highScore = 0;
 		if (PlayerPrefs.HasKey(key))
 		{
-			num = PlayerPrefs.GetInt(key);
+			highScore = PlayerPrefs.GetInt(key);
 		}
 		// The call also refills starIndexArray with the flags for this score, which the next three
 		// lines read.
@@ -119,21 +119,21 @@ public class ScoreManager : MonoBehaviour
 		star[2].material.mainTexture = starTexture[(int)starIndexArray[2]];
 		// A score equal to the saved best does not count as a new high score, and the stars are
 		// saved only when the best improves.
-		if (score <= num)
+		if (score <= highScore)
 		{
 			newHighSocre.material.mainTexture = newHighSocreTexture[0];
 		}
 		else
 		{
-			num = score;
+			highScore = score;
 			newHighSocre.material.mainTexture = newHighSocreTexture[1];
-			PlayerPrefs.SetInt(key, num);
+			PlayerPrefs.SetInt(key, highScore);
 			CheckStarPoint(starTextureIndex, level);
 		}
-		spriteHighScoreText.Text = "" + num;
+		spriteHighScoreText.Text = "" + highScore;
 		// Its return value is dropped; the call is made only to reset starIndexArray to the flags
 		// of the best score for highStar.
-		GetStarTextureIndex(num, levelScore[level]);
+		GetStarTextureIndex(highScore, levelScore[level]);
 		highStar[0].material.mainTexture = starTexture[(int)starIndexArray[0]];
 		highStar[1].material.mainTexture = starTexture[(int)starIndexArray[1]];
 		highStar[2].material.mainTexture = starTexture[(int)starIndexArray[2]];
@@ -141,22 +141,22 @@ public class ScoreManager : MonoBehaviour
 		// shown.
 		showTime = 3.2f;
 		showHumanDone = true;
-		string key2 = "MC count level " + level;
-		int num2 = 0;
-		if (PlayerPrefs.HasKey(key2))
+		string countKey = "MC count level " + level;
+		int count = 0;
+		if (PlayerPrefs.HasKey(countKey))
 		{
-			num2 = PlayerPrefs.GetInt(key2);
+			count = PlayerPrefs.GetInt(countKey);
 		}
 		else
 		{
-			num2 = 0;
+			count = 0;
 		}
-		num2 = checked(num2 + 1);
-		PlayerPrefs.SetInt(key2, num2);
-		int num3 = checked((int)fTime);
+		count = checked(count + 1);
+		PlayerPrefs.SetInt(countKey, count);
+		int seconds = checked((int)fTime);
 		// The service gets a level number counted from 1.
-		int num4 = checked(level + 1);
-		WiGameWrapper.onCheckPoint(num4, score, life, num3, num2);
+		int levelNumber = checked(level + 1);
+		WiGameWrapper.onCheckPoint(levelNumber, score, life, seconds, count);
 	}
 
 	/// <summary>
@@ -201,58 +201,57 @@ public class ScoreManager : MonoBehaviour
 	{
 		string key = "MC Star Point " + level;
 		PlayerPrefs.SetInt(key, sp);
-		int num = 0;
-		int num2 = 0;
-		string key2 = null;
+		int starTotal = 0;
+		int scoreTotal = 0;
+		string highScoreKey = null;
 		checked
 		{
-			int num3;
 			// Star and score totals are summed over all 20 levels again each time, not added up as
 			// they go.
-			for (num3 = 0; num3 < 20; num3++)
+			for (int i = 0; i < 20; i++)
 			{
-				key = "MC Star Point " + num3;
+				key = "MC Star Point " + i;
 				if (PlayerPrefs.HasKey(key))
 				{
-					lelveStar[num3] = PlayerPrefs.GetInt(key);
-					num += lelveStar[num3];
+					lelveStar[i] = PlayerPrefs.GetInt(key);
+					starTotal += lelveStar[i];
 				}
-				key2 = "MC HighSocre " + num3;
-				if (PlayerPrefs.HasKey(key2))
+				highScoreKey = "MC HighSocre " + i;
+				if (PlayerPrefs.HasKey(highScoreKey))
 				{
-					num2 += PlayerPrefs.GetInt(key2);
+					scoreTotal += PlayerPrefs.GetInt(highScoreKey);
 				}
 			}
 		}
-		WiGameWrapper.onSubmitScore("YOUR_LEADERBOARD_ID", num2, string.Empty, 0);
-		string key3 = "MC Max Star Point";
-		int num4 = 0;
-		if (PlayerPrefs.HasKey(key3))
+		WiGameWrapper.onSubmitScore("YOUR_LEADERBOARD_ID", scoreTotal, string.Empty, 0);
+		string maxStarKey = "MC Max Star Point";
+		int maxStarPoint = 0;
+		if (PlayerPrefs.HasKey(maxStarKey))
 		{
-			num4 = PlayerPrefs.GetInt(key3);
+			maxStarPoint = PlayerPrefs.GetInt(maxStarKey);
 		}
 		// An achievement is unlocked only when the new total first lands exactly on 5, 15, 25, 40
 		// or 60. A jump past one of these skips it.
-		if (num > num4)
+		if (starTotal > maxStarPoint)
 		{
-			PlayerPrefs.SetInt(key3, num);
-			if (num == 5)
+			PlayerPrefs.SetInt(maxStarKey, starTotal);
+			if (starTotal == 5)
 			{
 				WiGameWrapper.setUnlockAchievement("YOUR_ACHIEVEMENT_ID_5_STARS");
 			}
-			else if (num == 15)
+			else if (starTotal == 15)
 			{
 				WiGameWrapper.setUnlockAchievement("YOUR_ACHIEVEMENT_ID_15_STARS");
 			}
-			else if (num == 25)
+			else if (starTotal == 25)
 			{
 				WiGameWrapper.setUnlockAchievement("YOUR_ACHIEVEMENT_ID_25_STARS");
 			}
-			else if (num == 40)
+			else if (starTotal == 40)
 			{
 				WiGameWrapper.setUnlockAchievement("YOUR_ACHIEVEMENT_ID_40_STARS");
 			}
-			else if (num == 60)
+			else if (starTotal == 60)
 			{
 				WiGameWrapper.setUnlockAchievement("YOUR_ACHIEVEMENT_ID_60_STARS");
 			}
